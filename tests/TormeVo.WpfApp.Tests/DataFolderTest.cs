@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using Xunit;
+using AppContext = TormeVo.WpfApp.Framework.AppContext;
+
+// The tests point the user's data folder at a fresh folder of their own, one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TormeVo.WpfApp.Tests
+{
+    /// <summary>
+    /// Each test gets an empty application-data folder (under Mono it follows XDG_CONFIG_HOME),
+    /// and the settings are read as at the program's start.
+    /// </summary>
+    public abstract class DataFolderTest : IDisposable
+    {
+        protected readonly string TempFolder;
+
+        protected DataFolderTest()
+        {
+            TempFolder = Path.Combine(Path.GetTempPath(), "TormeVo.Tests." + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(TempFolder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", TempFolder);
+            AppContext.ReadSettings();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(TempFolder, true);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.IO;
+using TormeVo.WpfApp.Models;
+using Xunit;
+
+namespace TormeVo.WpfApp.Tests
+{
+    public class SettingsTests : DataFolderTest
+    {
+        [Fact]
+        public void BuiltInValuesWithoutFileThenSavedValuesUntilReset()
+        {
+            var settings = Settings.FromXml(AppHelper.GetSettingsPath());
+            Assert.Equal("Arial", settings.DefaultFontName);
+            Assert.Equal(10f, settings.DefaultFontSize);
+            Assert.False(settings.ShowBlockWidth);
+            Assert.StartsWith(TempFolder, AppHelper.GetSettingsPath());
+
+            settings.DefaultFontName = "Verdana";
+            settings.DefaultFontSize = 14;
+            settings.ShowBlockWidth = true;
+            settings.SaveXml();
+
+            var read = Settings.FromXml(AppHelper.GetSettingsPath());
+            Assert.Equal("Verdana", read.DefaultFontName);
+            Assert.Equal(14f, read.DefaultFontSize);
+            Assert.True(read.ShowBlockWidth);
+            Assert.False(read.ShowBlockHeight);
+
+            Settings.ResetSettings();
+            Assert.False(File.Exists(AppHelper.GetSettingsPath()));
+            Assert.Equal("Arial", Settings.FromXml(AppHelper.GetSettingsPath()).DefaultFontName);
+        }
+    }
+}
