@@ -73,6 +73,40 @@ namespace TormeVo.WpfApp.Tests
         }
 
         [Fact]
+        public void ChosenCornersAreKeptOnReload()
+        {
+            var viewModel = NewViewModel();
+            var database = AddDatabase(viewModel, new[] { "1", "Apple" });
+            database.TopLeftAttribute = database.Attributes[1];
+            database.BottomRightAttribute = database.Attributes[0];
+            database.SaveToXml();
+            viewModel.Refresh();
+
+            var read = Assert.Single(viewModel.Databases);
+            Assert.Same(read.Attributes[1], read.TopLeftAttribute);
+            Assert.Same(read.Attributes[0], read.BottomRightAttribute);
+            Assert.Equal(new[] { "Apple", "Apple", null, "1" }, read.GetLabels()[0].Values.Select(v => v.Value));
+        }
+
+        [Fact]
+        public void FileWithoutLabelTypeFontOrCornersGetsTheDefaults()
+        {
+            File.WriteAllText(Path.Combine(AppHelper.GetDatabaseDirectory(), "Old.xml"),
+                "<Database><DatabaseName>Old</DatabaseName>" +
+                "<Attributes><Attribute>A</Attribute><Attribute>B</Attribute><Attribute>C</Attribute></Attributes>" +
+                "<DatabaseValues><DatabaseValue Value=\"a1\" AttributeName=\"A\" /><DatabaseValue Value=\"c1\" AttributeName=\"C\" /></DatabaseValues>" +
+                "</Database>");
+            var viewModel = NewViewModel();
+
+            var read = Assert.Single(viewModel.Databases);
+            Assert.Equal(LabelType.Numeric, read.LabelType);
+            Assert.Equal("Arial 12pt Regular", read.FontDescription);
+            Assert.Same(read.Attributes[0], read.SortByAttribute);
+            Assert.Equal(new[] { "A", "B", "C", null }, read.GetAttributesInOrder().Select(a => a.Name));
+            Assert.Equal(new[] { "a1", "", "c1", null }, read.GetLabels()[0].Values.Select(v => v.Value));
+        }
+
+        [Fact]
         public void RenamedDatabaseMovesItsFile()
         {
             var viewModel = NewViewModel();

@@ -29,5 +29,21 @@ namespace TormeVo.WpfApp.Tests
             Assert.False(File.Exists(PageSetting.GetDefaultFileName(LabelType.Alphabetical)));
             Assert.Equal(0.45, PageSetting.GetDefault(LabelType.Numeric).LeftMarginCm);
         }
+
+        [Fact]
+        public void MissingDriftReadsAsZeroButAMissingMarginFails()
+        {
+            string layout = "<PageSettings><Name>Default</Name><TopMarginCm>2.5</TopMarginCm><LeftMarginCm>1</LeftMarginCm>" +
+                "<BlockWidthCm>4</BlockWidthCm><BlockHeightCm>1.5</BlockHeightCm><VeritcalSpacingCm>2</VeritcalSpacingCm>" +
+                "<HorizontalSpacingCm>0.5</HorizontalSpacingCm></PageSettings>";
+            File.WriteAllText(PageSetting.GetDefaultFileName(LabelType.Numeric), layout);
+
+            var setting = PageSetting.GetDefault(LabelType.Numeric);
+            Assert.Equal(2.5, setting.TopMarginCm);
+            Assert.Equal(0, setting.VerticalDrift);
+
+            File.WriteAllText(PageSetting.GetDefaultFileName(LabelType.Numeric), layout.Replace("<TopMarginCm>2.5</TopMarginCm>", ""));
+            Assert.Throws<System.InvalidOperationException>(() => PageSetting.GetDefault(LabelType.Numeric));
+        }
     }
 }

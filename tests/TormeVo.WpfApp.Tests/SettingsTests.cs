@@ -30,5 +30,19 @@ namespace TormeVo.WpfApp.Tests
             Assert.False(File.Exists(AppHelper.GetSettingsPath()));
             Assert.Equal("Arial", Settings.FromXml(AppHelper.GetSettingsPath()).DefaultFontName);
         }
+
+        [Fact]
+        public void UnreadableValueComesBackNullWhileTheOthersLoad()
+        {
+            File.WriteAllText(AppHelper.GetSettingsPath(),
+                "<Settings><DefaultFontName>Tahoma</DefaultFontName><DefaultFontSize>big</DefaultFontSize><ShowBlockHeight>True</ShowBlockHeight></Settings>");
+
+            var settings = Settings.FromXml(AppHelper.GetSettingsPath());
+
+            Assert.Equal("Tahoma", settings.DefaultFontName);
+            Assert.Null(settings.DefaultFontSize);
+            Assert.True(settings.ShowBlockHeight);
+            Assert.Null(settings.ShowBlockWidth);
+        }
     }
 }
