@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using TormeVo.WpfApp.Models;
 using Xunit;
 using AppContext = TormeVo.WpfApp.Framework.AppContext;
 
@@ -22,6 +24,14 @@ namespace TormeVo.WpfApp.Tests
             Directory.CreateDirectory(TempFolder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", TempFolder);
             AppContext.ReadSettings();
+        }
+
+        /// <summary>
+        /// The database's cell texts, row by row.
+        /// </summary>
+        protected static string[][] Cells(Database database)
+        {
+            return database.Rows.Select(r => r.Values.Select(v => v.Value).ToArray()).ToArray();
         }
 
         public void Dispose()

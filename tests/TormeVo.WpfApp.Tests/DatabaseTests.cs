@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using TormeVo.WpfApp.LabelClasses;
@@ -35,11 +34,6 @@ namespace TormeVo.WpfApp.Tests
                 database.Rows.Add(row);
             }
             return database;
-        }
-
-        private static List<string[]> Cells(Database database)
-        {
-            return database.Rows.Select(r => r.Values.Select(v => v.Value).ToArray()).ToList();
         }
 
         [Fact]

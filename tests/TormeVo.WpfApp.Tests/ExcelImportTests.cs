@@ -32,11 +32,6 @@ namespace TormeVo.WpfApp.Tests
             return path;
         }
 
-        private static string[][] Cells(Database database)
-        {
-            return database.Rows.Select(r => r.Values.Select(v => v.Value).ToArray()).ToArray();
-        }
-
         [Fact]
         public void XlsxGivesOneColumnPerHeaderAndOneRowPerDataRow()
         {
