@@ -690,7 +690,7 @@ namespace TormeVo.WpfApp.Models
 
             try
             {
-                database.FontSize = float.Parse(xDatabase.Descendants("FontSize").First().Value);
+                database.FontSize = float.Parse(xDatabase.Descendants("FontSize").First().Value, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch
             {

@@ -67,6 +67,26 @@ namespace TormeVo.WpfApp.Tests
         }
 
         [Fact]
+        public void FractionalFontSizeComesBackOnADecimalCommaSystem()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var viewModel = NewViewModel();
+                AddDatabase(viewModel, new[] { "1", "Apple" }).FontSize = 8.25f;
+                viewModel.SelectedDatabase.SaveToXml();
+                viewModel.Refresh();
+
+                Assert.Equal(8.25f, Assert.Single(viewModel.Databases).FontSize);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void ChosenCornersAreKeptOnReload()
         {
             var viewModel = NewViewModel();
