@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using TormeVo.WpfApp.Models;
+using TormeVo.WpfApp.ViewModels;
 using Xunit;
 using AppContext = TormeVo.WpfApp.Framework.AppContext;
 
@@ -24,6 +25,16 @@ namespace TormeVo.WpfApp.Tests
             Directory.CreateDirectory(TempFolder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", TempFolder);
             AppContext.ReadSettings();
+        }
+
+        /// <summary>
+        /// The Databases page's view model with the data folder's databases listed.
+        /// </summary>
+        protected static DatabasesViewModel NewViewModel()
+        {
+            var viewModel = new DatabasesViewModel();
+            viewModel.Refresh();
+            return viewModel;
         }
 
         /// <summary>

@@ -9,13 +9,6 @@ namespace TormeVo.WpfApp.Tests
 {
     public class DatabaseTests : DataFolderTest
     {
-        private static DatabasesViewModel NewViewModel()
-        {
-            var viewModel = new DatabasesViewModel();
-            viewModel.Refresh();
-            return viewModel;
-        }
-
         /// <summary>
         /// A database with two columns "Attribute 0" and "Attribute 1" and the given rows, made as
         /// the Databases page makes it.
@@ -74,8 +67,9 @@ namespace TormeVo.WpfApp.Tests
             try
             {
                 var viewModel = NewViewModel();
-                AddDatabase(viewModel, new[] { "1", "Apple" }).FontSize = 8.25f;
-                viewModel.SelectedDatabase.SaveToXml();
+                var database = AddDatabase(viewModel, new[] { "1", "Apple" });
+                database.FontSize = 8.25f;
+                database.SaveToXml();
                 viewModel.Refresh();
 
                 Assert.Equal(8.25f, Assert.Single(viewModel.Databases).FontSize);

@@ -4,7 +4,6 @@ using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using TormeVo.WpfApp.Models;
-using TormeVo.WpfApp.ViewModels;
 using Xunit;
 
 namespace TormeVo.WpfApp.Tests
@@ -39,8 +38,7 @@ namespace TormeVo.WpfApp.Tests
                 new object[] { "Code", "Name" },
                 new object[] { 7d, "Bolt" },
                 new object[] { 12.5d, "Nut" });
-            var viewModel = new DatabasesViewModel();
-            viewModel.Refresh();
+            var viewModel = NewViewModel();
 
             var database = viewModel.AddNewDatabaseFromExcel(path);
 
@@ -59,8 +57,7 @@ namespace TormeVo.WpfApp.Tests
             string path = WriteWorkbook(new HSSFWorkbook(), "stock.xls",
                 new object[] { "Code", "Name" },
                 new object[] { "A1", "Bolt" });
-            var viewModel = new DatabasesViewModel();
-            viewModel.Refresh();
+            var viewModel = NewViewModel();
 
             var database = viewModel.AddNewDatabaseFromExcel(path);
 
@@ -79,8 +76,7 @@ namespace TormeVo.WpfApp.Tests
                 new object[] { "2", "Nut" },
                 blank, blank, blank, blank, blank,
                 new object[] { "3", "Washer" });
-            var viewModel = new DatabasesViewModel();
-            viewModel.Refresh();
+            var viewModel = NewViewModel();
 
             var database = viewModel.AddNewDatabaseFromExcel(path);
 
