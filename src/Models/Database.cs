@@ -7,6 +7,7 @@ using System.Xml.XPath;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using TormeVo.WpfApp.Framework;
+using AppContext = TormeVo.WpfApp.Framework.AppContext;
 
 namespace TormeVo.WpfApp.Models
 {

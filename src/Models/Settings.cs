@@ -178,7 +178,7 @@ namespace TormeVo.WpfApp.Models
         {
             if (System.IO.File.Exists(fileName))
             {
-                XDocument document = XDocument.Load(AppHelper.GetSettingsPath());
+                XDocument document = XDocument.Load(fileName);
                 Settings setting = new Settings();
 
                 var items = document.Descendants("Settings");

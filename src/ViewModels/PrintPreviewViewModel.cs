@@ -29,7 +29,7 @@ namespace TormeVo.WpfApp.ViewModels
         /// </summary>
         public Settings Settings
         {
-            get { return AppContext.Current.Settings; }
+            get { return Framework.AppContext.Current.Settings; }
         }
         #endregion Settings
         #endregion Properties

@@ -7,6 +7,7 @@ using System.Windows.Data;
 using TormeVo.WpfApp.ViewModels;
 using TormeVo.WpfApp.Models;
 using TormeVo.WpfApp.Framework;
+using AppContext = TormeVo.WpfApp.Framework.AppContext;
 
 
 namespace TormeVo.WpfApp.Views

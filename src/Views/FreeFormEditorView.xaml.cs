@@ -189,8 +189,16 @@ namespace TormeVo.WpfApp.Views
 
                     for (int i = 0; i < lines.Length; i++)
                     {
+                        // A third or later line joins the bottom value, so the cell keeps one top
+                        // and one bottom value and later cells keep their slots.
+                        if (i > 1)
+                        {
+                            result.Values[result.Values.Count - 1].Value += Environment.NewLine + lines[i];
+                            continue;
+                        }
+
                         DatabaseAttribute lineAttr = null;
-                        // The first line goes to TopLeft and every later line to BottomLeft. For
+                        // The first line goes to TopLeft and the second to BottomLeft. For
                         // example, "A\r\nB" gives the values A/TopLeft and B/BottomLeft.
                         if (i == 0) lineAttr = attr;
                         else lineAttr = botAttr;
@@ -199,6 +207,17 @@ namespace TormeVo.WpfApp.Views
                         {
                             Value = lines[i],
                             Attribute = lineAttr
+                        });
+                    }
+
+                    // A cell of line breaks alone gives no lines, so it gets a blank top value too
+                    // and keeps its slot.
+                    if (lines.Length == 0)
+                    {
+                        result.Values.Add(new DatabaseValue()
+                        {
+                            Value = null,
+                            Attribute = attr
                         });
                     }
 

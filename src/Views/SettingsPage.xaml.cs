@@ -97,8 +97,8 @@ namespace TormeVo.WpfApp.Views
 				// Defaults are reset before the reread; reassigning DataContext last makes the
 				// bindings show the reread settings.
 				Settings.ResetSettings();
-				AppContext.ReadSettings();
-				DataContextSettings = AppContext.Current.Settings;
+				Framework.AppContext.ReadSettings();
+				DataContextSettings = Framework.AppContext.Current.Settings;
 			}
 			catch (Exception ex)
 			{
