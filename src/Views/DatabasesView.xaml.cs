@@ -402,7 +402,7 @@ namespace TormeVo.WpfApp.Views
         /// <summary>
         /// Helper method: retrieves Attribute header style from resources
         /// </summary>
-        public Style GeAttributetHeaderStyle()
+        public Style GetAttributeHeaderStyle()
         {
             try
             {
@@ -413,7 +413,7 @@ namespace TormeVo.WpfApp.Views
             }
             catch (Exception ex)
             {
-                AppContext.Current.HandleException("DatabasesView.GeAttributetHeaderStyle", ex);
+                AppContext.Current.HandleException("DatabasesView.GetAttributeHeaderStyle", ex);
             }
             return null;
         }
@@ -456,7 +456,7 @@ namespace TormeVo.WpfApp.Views
                 converter.Header = header;
                 converter.CanUserSort = false;
                 converter.IsReadOnly = false;
-                converter.HeaderStyle = GeAttributetHeaderStyle();
+                converter.HeaderStyle = GetAttributeHeaderStyle();
                 // The attribute object, not the text set above, becomes the header content. The
                 // header template's TextBox then edits attribute.Name directly, and the "-" button
                 // gets the attribute as its DataContext.

@@ -280,7 +280,7 @@ namespace TormeVo.WpfApp.Views
             ViewFactory.Current.ShowFontChangeDialog(SelectedDatabase);
         }
 
-        private Database GetSebmentedDatabase(Grid grid)
+        private Database GetSegmentedDatabase(Grid grid)
         {
             Database result = new Database();
 
@@ -345,7 +345,7 @@ namespace TormeVo.WpfApp.Views
         {
             try
             {
-                Database database = GetSebmentedDatabase(grdNumericSegmented);
+                Database database = GetSegmentedDatabase(grdNumericSegmented);
                 database.LabelType = LabelType.Numeric;
 
                 ViewFactory.Current.ShowPrintPreview(
@@ -361,7 +361,7 @@ namespace TormeVo.WpfApp.Views
         {
             try
             {
-                Database database = GetSebmentedDatabase(grdAlphaSegmented);
+                Database database = GetSegmentedDatabase(grdAlphaSegmented);
                 database.LabelType = LabelType.Alphabetical;
 
                 ViewFactory.Current.ShowPrintPreview(
