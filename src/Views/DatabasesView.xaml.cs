@@ -452,19 +452,19 @@ namespace TormeVo.WpfApp.Views
             try
             {
 
-                DataGridTextColumn converter = new DataGridTextColumn();
-                converter.Header = header;
-                converter.CanUserSort = false;
-                converter.IsReadOnly = false;
-                converter.HeaderStyle = GetAttributeHeaderStyle();
+                DataGridTextColumn column = new DataGridTextColumn();
+                column.Header = header;
+                column.CanUserSort = false;
+                column.IsReadOnly = false;
+                column.HeaderStyle = GetAttributeHeaderStyle();
                 // The attribute object, not the text set above, becomes the header content. The
                 // header template's TextBox then edits attribute.Name directly, and the "-" button
                 // gets the attribute as its DataContext.
-                converter.Header = attribute;
+                column.Header = attribute;
                 // This style is not in the page's resources. FindResource looks it up further up
                 // the element tree and in the application's resources, and throws if no match is
                 // found.
-                converter.CellStyle = (Style)FindResource("grid-cell-style-gen");
+                column.CellStyle = (Style)FindResource("grid-cell-style-gen");
 
                 Binding binding = new Binding(propertyName);
                 // Each keystroke is written to the DatabaseValue at once, so Save and Print see
@@ -472,9 +472,9 @@ namespace TormeVo.WpfApp.Views
                 binding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
 
 
-                converter.Binding = binding;
+                column.Binding = binding;
 
-                return converter;
+                return column;
             }
             catch (Exception ex)
             {
