@@ -306,8 +306,7 @@ namespace TormeVo.WpfApp.Models
         /// </summary>
         public DatabaseAttribute GetAttribute(string name)
         {
-            DatabaseAttribute attribute = Attributes.Where(x => x.Name.Trim() == name.Trim()).FirstOrDefault();
-            return attribute;
+            return Attributes.Where(x => x.Name.Trim() == name.Trim()).FirstOrDefault();
         }
 
         #endregion Public Methods
@@ -466,7 +465,6 @@ namespace TormeVo.WpfApp.Models
             {
                   DatabaseAttribute attribute = Attributes[i];
 
-                  attribute.Values = new List<DatabaseValue>();
                   attribute.Values = Values.Where(x => x.AttributeName == attribute.Name).ToList();
 
                   if (maxRows < attribute.Values.Count)
@@ -659,7 +657,7 @@ namespace TormeVo.WpfApp.Models
 
             if (xRows != null)
             {
-                var rows = xRows.Descendants("DatabaseRow").Select(a => a);
+                var rows = xRows.Descendants("DatabaseRow");
 
                 foreach (var row in rows)
                 {
